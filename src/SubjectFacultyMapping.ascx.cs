@@ -308,7 +308,10 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
                     string ClassId = ((Label)row0.Cells[1].FindControl("lblClassID")).Text.ToString();
                     string AcademicYear = ((Label)row0.Cells[1].FindControl("lblAcademicYear")).Text.ToString();
                     string CrUser = Session["EmpCode"].ToString();
-                    SaveFaclutyMapping(AcademicYear, StreamID, SemesterId, ClassId, SubjectID, EmpCode, CrUser, Theory, TheoryHour, Lab, LabHour, WorkShop, WorkShopHour);
+                    if (SaveFaclutyMapping(AcademicYear, StreamID, SemesterId, ClassId, SubjectID, EmpCode, CrUser, Theory, TheoryHour, Lab, LabHour, WorkShop, WorkShopHour) == 0)
+                    {
+                        throw new Exception("Record Not Saved");
+                    }
 
 
                 }
