@@ -1,0 +1,6 @@
+namespace CSDataAccess
+{
+    public class Commom
+    {
+    }
+}
