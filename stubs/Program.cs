@@ -150,17 +150,17 @@ static class Tds
         {
             // Class 16 makes SqlClient throw SqlException.
             var text = Encoding.Unicode.GetBytes(e.Message);
-            var procedure = Encoding.Unicode.GetBytes(name.Length > 127 ? name[..127] : name);
+            var procedureName = Encoding.Unicode.GetBytes(name.Length > 127 ? name[..127] : name);
             w.Write((byte)0xAA);
-            w.Write((ushort)(4 + 1 + 1 + 2 + text.Length + 1 + 1 + procedure.Length + 4));
+            w.Write((ushort)(4 + 1 + 1 + 2 + text.Length + 1 + 1 + procedureName.Length + 4));
             w.Write(50000);
             w.Write((byte)1);
             w.Write((byte)16);
             w.Write((ushort)(text.Length / 2));
             w.Write(text);
             w.Write((byte)0);
-            w.Write((byte)(procedure.Length / 2));
-            w.Write(procedure);
+            w.Write((byte)(procedureName.Length / 2));
+            w.Write(procedureName);
             w.Write(0);
             Done(w, 0xFE, 0x0002, 0xE0, 0);
         }
