@@ -286,8 +286,10 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
 
                 #region LopForVAlidation
 
-                // Each row is saved with a separate procedure call. There is no shared
-                // transaction, so an error partway leaves the earlier rows saved.
+                // Each row is saved with a separate procedure call, and a refused row does not
+                // stop the others. There is no shared transaction, so an error partway leaves the
+                // earlier rows saved.
+                bool allSaved = true;
                 foreach (GridViewRow row0 in grdAddFacultySub.Rows)
                 {
 
@@ -310,12 +312,16 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
                     string CrUser = Session["EmpCode"].ToString();
                     if (SaveFaclutyMapping(AcademicYear, StreamID, SemesterId, ClassId, SubjectID, EmpCode, CrUser, Theory, TheoryHour, Lab, LabHour, WorkShop, WorkShopHour) == 0)
                     {
-                        throw new Exception("Record Not Saved");
+                        allSaved = false;
                     }
 
 
                 }
                 #endregion
+                if (!allSaved)
+                {
+                    throw new Exception("Record Not Saved");
+                }
                 string RetuVal = "Record Saved Successfully";
                 ScriptManager.RegisterClientScriptBlock(this, this.GetType(),
                             "alert", string.Format("<script>alert('{0}');</script>",

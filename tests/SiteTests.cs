@@ -107,8 +107,10 @@ public class SiteTests
         Assert.Equal(new[] { "2", "3" }, new[] { Value(b, "txtLabHour"), Value(b, "txtTheoryHour", 1) });
         Assert.True(Ticked(b, "chkLab") && Ticked(b, "chkTheory", 1));
 
-        await b.Click("btnSaveFinal", (b.Name("txtLabHour"), "150"));
+        await b.Click("btnSaveFinal", (b.Name("txtLabHour"), "150"), (b.Name("txtTheoryHour", 1), "4"));
         Assert.True(b.Alerted("Record Not Saved Error !!!"));
+        await b.Post(b.Name("btnFacultyMapping", 1));
+        Assert.Equal(new[] { "2", "4" }, new[] { Value(b, "txtLabHour"), Value(b, "txtTheoryHour", 1) });
     }
 
     [Fact]
