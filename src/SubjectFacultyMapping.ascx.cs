@@ -148,7 +148,9 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
             }
             catch
             {
-
+                ScriptManager.RegisterClientScriptBlock(this, this.GetType(),
+                            "alert", string.Format("<script>alert('{0}');</script>",
+                            string.Format("{0}", "Record Not Loaded Error !!!")), false);
             }
         }
     }
