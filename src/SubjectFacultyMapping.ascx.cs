@@ -30,31 +30,27 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
     }
     public void fillcombo()
     {
-        DataTable dt = new DataTable();
         // The "Type" argument picks which list the stored procedure returns. This call must return
         // an AcademicYear column, which is both text and value.
-        dt = GetDt(Session["EmpCode"].ToString(), "-1", "-1", "-1", "-1", "5", "0").Tables[0];
+        DataTable dt = GetDt(Session["EmpCode"].ToString(), "-1", "-1", "-1", "-1", "5", "0").Tables[0];
         drpAcademicYear.DataSource = dt;
         drpAcademicYear.DataTextField = "AcademicYear";
         drpAcademicYear.DataValueField = "AcademicYear";
         drpAcademicYear.DataBind();
 
-        int Rights = 0;
-        Rights = 1;
-        DataTable dtStream = new DataTable();
+        int Rights = 1;
         // Type "13" with IsRights "1" returns the streams for this employee. Rows must carry
         // CentralStreamName and CentralStreamId.
-        dtStream = GetDt(Session["EmpCode"].ToString(), "-1", "-1", "-1", "-1", "13", Rights.ToString()).Tables[0];
+        DataTable dtStream = GetDt(Session["EmpCode"].ToString(), "-1", "-1", "-1", "-1", "13", Rights.ToString()).Tables[0];
         drpCentralStream.DataSource = dtStream;
         drpCentralStream.DataTextField = "CentralStreamName";
         drpCentralStream.DataValueField = "CentralStreamId";
         drpCentralStream.DataBind();
 
-        DataTable dt3 = new DataTable();
         // Must run after the stream list is bound, because the semesters are fetched for whichever
         // stream is selected first. If the stream list is empty, SelectedValue is "" and that is
         // what gets sent.
-        dt3 = GetDt(Session["EmpCode"].ToString(), drpCentralStream.SelectedValue.ToString().Trim(), "-1", "-1", "-1", "2", "0").Tables[0];
+        DataTable dt3 = GetDt(Session["EmpCode"].ToString(), drpCentralStream.SelectedValue.ToString().Trim(), "-1", "-1", "-1", "2", "0").Tables[0];
         drpSemester.DataSource = dt3;
         drpSemester.DataTextField = "SemesterID";
         drpSemester.DataValueField = "SemesterID";
@@ -76,17 +72,13 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
         paramSql[4] = new SqlParameter("@SubjectId", SubjectId);
         paramSql[5] = new SqlParameter("@Type", Type);
         paramSql[6] = new SqlParameter("@IsRights", IsRights);
-        DataSet ds = new DataSet();
-        ds = SqlHelper.ExecuteDataset(conCampus, CommandType.StoredProcedure, "procGetCentralStreamForSubjectStream", paramSql);
-        return ds;
+        return SqlHelper.ExecuteDataset(conCampus, CommandType.StoredProcedure, "procGetCentralStreamForSubjectStream", paramSql);
     }
     public DataSet GetEmployee()
     {
-        DataSet ds = new DataSet();
         // The procedure is named with a database prefix, so it runs in that database through the
         // same campus connection.
-        ds = SqlHelper.ExecuteDataset(conCampus, CommandType.StoredProcedure, "MEFHR..procGetEmployeeMasterAllRecords");
-        return ds;
+        return SqlHelper.ExecuteDataset(conCampus, CommandType.StoredProcedure, "MEFHR..procGetEmployeeMasterAllRecords");
     }
     protected void grdSubjectListCurrent_RowCommand(object sender, GridViewCommandEventArgs e)
     {
@@ -207,9 +199,7 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
         paramSql[4] = new SqlParameter("@LecType", LecType);
         paramSql[5] = new SqlParameter("@EmpCode", EmpCode);
         paramSql[6] = new SqlParameter("@Type", Type);
-        DataSet ds = new DataSet();
-        ds = SqlHelper.ExecuteDataset(conCampus, CommandType.StoredProcedure, "procGetFacultyMappingWebSe", paramSql);
-        return ds;
+        return SqlHelper.ExecuteDataset(conCampus, CommandType.StoredProcedure, "procGetFacultyMappingWebSe", paramSql);
     }
     protected void lnkCloseSyllabusDetail_Click(object sender, EventArgs e)
     {
@@ -219,8 +209,7 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
     {
         try
         {
-            bool chkBlank;
-            chkBlank = false;
+            bool chkBlank = false;
             #region Validation
             // A checked activity needs an hours value. Blank or whitespace fails, and so does the
             // exact text "0". Values such as "00" or " 0" pass this check.
@@ -391,11 +380,10 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
             {
                 WorkShopHour.Enabled = false;
             }
-            string getFunction;
             // All three checkboxes call the same client function with the six client IDs. The
             // script can then enable or clear any hours box in the row. ClientIDs are only final
             // here, after the row joins the grid.
-            getFunction = string.Format("return ValidateCheckAtRow('{0}', '{1}', '{2}', '{3}', '{4}', '{5}');", chkTheory.ClientID,
+            string getFunction = string.Format("return ValidateCheckAtRow('{0}', '{1}', '{2}', '{3}', '{4}', '{5}');", chkTheory.ClientID,
                 chkLab.ClientID, chkWorkShop.ClientID,
                 TheoryHour.ClientID,
                 LabHour.ClientID,
