@@ -91,7 +91,6 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
                 // The command source must be a Button inside a grid row. Its NamingContainer is
                 // the GridViewRow whose labels hold the subject keys.
                 GridViewRow row0 = (GridViewRow)((Button)e.CommandSource).NamingContainer;
-                GridView gridCurr = (GridView)row0.Parent.Parent.Parent.FindControl("grdSubjectListCurrent");
                 // The mapping grid is cleared first, so a failure further on leaves it empty
                 // rather than showing the previous subject.
                 grdAddFacultySub.DataSource = null;
@@ -404,7 +403,6 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
         if (e.CommandName.ToString().ToUpper() == "FacultyMappingSave".ToUpper().Trim())
         {
             GridViewRow row0 = (GridViewRow)((Button)e.CommandSource).NamingContainer;
-            GridView gridCurr = (GridView)row0.Parent.Parent.Parent.FindControl("grdSubjectListCurrent");
 
             string Theory = ((CheckBox)row0.Cells[1].FindControl("chkTheory")).Checked == true ? "1" : "0";
             string TheoryHour = ((TextBox)row0.Cells[1].FindControl("txtTheoryHour")).Text.ToString();
