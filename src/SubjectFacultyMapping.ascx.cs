@@ -518,7 +518,7 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
     protected void btnView_Click(object sender, EventArgs e)
     {
         string EmpCode = "";
-        string FacultyName = (txtETdrpLecturer.Text);
+        string FacultyName = txtETdrpLecturer.Text;
         lblFacultyNameVD.Text = "";
         lblAcademicYearVD.Text = "";
         lblSemesterVD.Text = "";
@@ -530,7 +530,7 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
         {
             try
             {
-                EmpCode = ((FacultyName.Split('[')[1]).Split(']')[0]).ToString();
+                EmpCode = FacultyName.Split('[')[1].Split(']')[0];
             }
             catch
             {
