@@ -300,7 +300,7 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
                     string ClassId = ((Label)row0.Cells[1].FindControl("lblClassID")).Text.ToString();
                     string AcademicYear = ((Label)row0.Cells[1].FindControl("lblAcademicYear")).Text.ToString();
                     string CrUser = Session["EmpCode"].ToString();
-                    if (SaveFaclutyMapping(AcademicYear, StreamID, SemesterId, ClassId, SubjectID, EmpCode, CrUser, Theory, TheoryHour, Lab, LabHour, WorkShop, WorkShopHour) == 0)
+                    if (SaveFacultyMapping(AcademicYear, StreamID, SemesterId, ClassId, SubjectID, EmpCode, CrUser, Theory, TheoryHour, Lab, LabHour, WorkShop, WorkShopHour) == 0)
                     {
                         allSaved = false;
                     }
@@ -450,9 +450,9 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
             string ClassId = ((Label)row0.Cells[1].FindControl("lblClassID")).Text.ToString();
             string AcademicYear = ((Label)row0.Cells[1].FindControl("lblAcademicYear")).Text.ToString();
             string CrUser = Session["EmpCode"].ToString();
-            // SaveFaclutyMapping returns 1 or 0 and absorbs exceptions, so this handler decides
+            // SaveFacultyMapping returns 1 or 0 and absorbs exceptions, so this handler decides
             // the message from the number alone.
-            int saveResult = SaveFaclutyMapping(AcademicYear, StreamID, SemesterId, ClassId, SubjectID, EmpCode, CrUser, Theory, TheoryHour, Lab, LabHour, WorkShop, WorkShopHour);
+            int saveResult = SaveFacultyMapping(AcademicYear, StreamID, SemesterId, ClassId, SubjectID, EmpCode, CrUser, Theory, TheoryHour, Lab, LabHour, WorkShop, WorkShopHour);
             string RetuVal = "";
             if (saveResult == 1)
             {
@@ -482,7 +482,7 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
     /// hours as raw text. No numeric parsing happens here, so range checks are left to the callers
     /// and the procedure.
     /// </summary>
-    public int SaveFaclutyMapping(string AcademicYear, string StreamID, string SemesterID, string ClassID, string SubjectID, string Empcode, string CrUser, string Theory, string TheoryHour, string Lab, string LabHour, string WorkShop, string WorkShopHour)
+    public int SaveFacultyMapping(string AcademicYear, string StreamID, string SemesterID, string ClassID, string SubjectID, string Empcode, string CrUser, string Theory, string TheoryHour, string Lab, string LabHour, string WorkShop, string WorkShopHour)
     {
         try
         {
