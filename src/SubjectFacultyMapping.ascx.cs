@@ -50,8 +50,8 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
         // Must run after the stream list is bound, because the semesters are fetched for whichever
         // stream is selected first. If the stream list is empty, SelectedValue is "" and that is
         // what gets sent.
-        DataTable dt3 = GetDt(Session["EmpCode"].ToString(), drpCentralStream.SelectedValue.ToString().Trim(), "-1", "-1", "-1", "2", "0").Tables[0];
-        drpSemester.DataSource = dt3;
+        DataTable dtSemester = GetDt(Session["EmpCode"].ToString(), drpCentralStream.SelectedValue.ToString().Trim(), "-1", "-1", "-1", "2", "0").Tables[0];
+        drpSemester.DataSource = dtSemester;
         drpSemester.DataTextField = "SemesterID";
         drpSemester.DataValueField = "SemesterID";
         drpSemester.DataBind();
@@ -150,8 +150,8 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
     /// </summary>
     public void BindGrid2(string CentralStreamId1, string SemesterID, string AcademicYear, string SubjectId, string LecType, string EmpCode, string Type)
     {
-        DataTable dtRBinList = GetDt2(CentralStreamId1, SemesterID, AcademicYear, SubjectId, LecType, EmpCode, Type).Tables[0];
-        grdFacultyListSubjectWise.DataSource = dtRBinList;
+        DataTable dtFacultyList = GetDt2(CentralStreamId1, SemesterID, AcademicYear, SubjectId, LecType, EmpCode, Type).Tables[0];
+        grdFacultyListSubjectWise.DataSource = dtFacultyList;
         grdFacultyListSubjectWise.DataBind();
         UpPopUpFaculyMapping.Update();
     }
@@ -188,13 +188,13 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
     /// Wrapper over procGetFacultyMappingWebSe. Type chooses the result shape: "1" is the lecturer
     /// list, "2" is the editable mapping rows.
     /// </summary>
-    public DataSet GetDt2(string CentralStreamId1, string SemesterID, string AcademicYear, string SubjectIdNN, string LecType, string EmpCode, string Type)
+    public DataSet GetDt2(string CentralStreamId1, string SemesterID, string AcademicYear, string SubjectID, string LecType, string EmpCode, string Type)
     {
         SqlParameter[] paramSql = new SqlParameter[7];
         paramSql[0] = new SqlParameter("@CentralStreamId1", CentralStreamId1);
         paramSql[1] = new SqlParameter("@SemesterID", SemesterID);
         paramSql[2] = new SqlParameter("@AcademicYear", AcademicYear);
-        paramSql[3] = new SqlParameter("@SubjectID", SubjectIdNN);
+        paramSql[3] = new SqlParameter("@SubjectID", SubjectID);
         paramSql[4] = new SqlParameter("@LecType", LecType);
         paramSql[5] = new SqlParameter("@EmpCode", EmpCode);
         paramSql[6] = new SqlParameter("@Type", Type);
