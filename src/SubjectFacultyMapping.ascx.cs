@@ -274,7 +274,7 @@ public partial class Controls_SubjectFacultyMapping : System.Web.UI.UserControl
 
 
 
-                #region LopForVAlidation
+                #region LoopForSave
 
                 // Each row is saved with a separate procedure call, and a refused row does not
                 // stop the others. There is no shared transaction, so an error partway leaves the
